@@ -1,0 +1,16 @@
+using System;
+using System.Windows.Forms;
+
+namespace CO2Sig_Service_Tool
+{
+	internal static class Program
+	{
+		// ===========================================================================================================
+		[STAThread]
+		private static void Main()
+		{
+			Application.EnableVisualStyles();
+			Application.Run(new Tool());
+		}
+	}
+}
