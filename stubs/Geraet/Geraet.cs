@@ -4,7 +4,8 @@
 // upload into its bootloader. It measures with a simple model, sends live lines while the tool has the
 // port open and keeps them in a stored log. It prints what it receives and does, one line each.
 // Start: mono Geraet.exe [--link PFAD] [--seriennummer S] [--warn PPM] [--alarm PPM] [--vorlauf S]
-//        [--intervall S] [--historie MIN] [--version F_x.y.z-b] [--image DATEI] [--stoerung BLOCK]
+//        [--intervall S] [--uhr yyyy-MM-ddTHH:mm:ss] [--historie MIN] [--version F_x.y.z-b] [--image DATEI]
+//        [--stoerung BLOCK]
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -239,6 +240,8 @@ namespace Geraet
 			_alarm = int.Parse(Option("alarm", "1500"));
 			_vorlauf = uint.Parse(Option("vorlauf", "180"));
 			_intervall = double.Parse(Option("intervall", "5"), CultureInfo.InvariantCulture);
+			if (_optionen.ContainsKey("uhr"))
+				_uhrVersatz = DateTime.Parse(_optionen["uhr"], CultureInfo.InvariantCulture) - DateTime.Now;
 
 			int historie = int.Parse(Option("historie", "0"));
 			if (historie > 0)
@@ -410,8 +413,8 @@ namespace Geraet
 				return;
 
 			var m = Modell(Uhr);
-			string zeile = m.Zeile();
 			Speichern(m);
+			string zeile = m.Zeile();
 			if (offen && !_stumm && (DateTime.Now - _letzterEmpfang).TotalSeconds >= 1)
 			{
 				Senden(zeile + "\r\n");
