@@ -14,16 +14,19 @@ namespace CO2Sig_Service_Tool
 		private const int DOWNLOAD_TIMEOUT_MS = 1500; // Pause, an der das Ende des Log-Speichers erkannt wird
 
 		private readonly object _sperre = new object();
+		private readonly object _lesesperre = new object(); // Schließen wartet auf ein laufendes Lesen
 		private readonly List<SerialDataReceivedEventHandler> _empfaenger = new List<SerialDataReceivedEventHandler>();
+		private readonly Thread _waechter;
 		private SerialPort _port;
+		private SerialPort _handlerPort; // der Port, für den die Empfänger gerade laufen
 
 		// ===========================================================================================================
 		public CommPort()
 		{
 			// Mono löst SerialPort.DataReceived nie aus: ein eigener Thread ruft die Empfänger auf
-			var waechter = new Thread(Ueberwachen);
-			waechter.IsBackground = true;
-			waechter.Start();
+			_waechter = new Thread(Ueberwachen);
+			_waechter.IsBackground = true;
+			_waechter.Start();
 		}
 
 		// ===========================================================================================================
@@ -66,8 +69,12 @@ namespace CO2Sig_Service_Tool
 			_port = null;
 			try
 			{
-				if (port != null)
-					port.Close();
+				// sonst liest ein wartender Empfänger vom nächsten Port, der denselben Dateideskriptor erhält
+				lock (_lesesperre)
+				{
+					if (port != null)
+						port.Close();
+				}
 			}
 			catch
 			{
@@ -130,11 +137,16 @@ namespace CO2Sig_Service_Tool
 		}
 
 		// ===========================================================================================================
+		// Ein Empfänger liest nur von dem Port, für den er aufgerufen wurde, nie von einem neu geöffneten
 		public int Read()
 		{
 			try
 			{
-				return (_port.ReadByte());
+				var port = (Thread.CurrentThread == _waechter) ? _handlerPort : _port;
+				lock (_lesesperre)
+				{
+					return (port.ReadByte());
+				}
 			}
 			catch
 			{
@@ -185,9 +197,9 @@ namespace CO2Sig_Service_Tool
 				}
 
 				bool datenDa = false;
+				var port = _port;
 				try
 				{
-					var port = _port;
 					datenDa = (port != null) && (empfaenger.Length > 0) && (port.BytesToRead > 0);
 				}
 				catch
@@ -200,6 +212,7 @@ namespace CO2Sig_Service_Tool
 					continue;
 				}
 
+				_handlerPort = port;
 				foreach (var handler in empfaenger)
 				{
 					try

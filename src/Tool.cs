@@ -2133,7 +2133,7 @@ namespace CO2Sig_Service_Tool
 						// The first 71 bytes of the dump are the info block. Sectors follow after
 						// it.
 						infoBuf = _lesefs.ReadBytes(_infozeile.Length());
-						// On a short read finished is set, but decoding still runs once on the
+						// On a short read finished is set and the loop ends without decoding the
 						// short buffer.
 						if (infoBuf.Length != _infozeile.Length())
 							finished = true;
@@ -2188,6 +2188,7 @@ namespace CO2Sig_Service_Tool
 									if (_savefs != null)
 										_savefs.Close();
 									_savefs = new StreamWriter(Path.Combine(_aktPfadLogSubDir, "co2log_" + kopfZeit.ToString("HH_mm_ss") + ".csv"), false);
+									_savefs.NewLine = "\r\n"; // wie das Live-Logging; ExplorerGetTimePeriod rechnet damit
 									_savefs.WriteLine(_infozeile.Print());
 									_savefs.WriteLine(_kopfzeile.Print());
 									_savefs.WriteLine("");

@@ -87,6 +87,14 @@ namespace CO2Sig_Service_Tool.Tests
 		}
 
 		// ===========================================================================================================
+		// Nur Knöpfe auf dem sichtbaren Tab lassen sich klicken
+		public static void Tab(Tool tool, string name)
+		{
+			Feld<TabControl>(tool, "tabControl1").SelectedTab = Feld<TabPage>(tool, name);
+			Pumpen(50);
+		}
+
+		// ===========================================================================================================
 		public static T Feld<T>(object objekt, string name)
 		{
 			return ((T)objekt.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(objekt));

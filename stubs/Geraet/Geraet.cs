@@ -200,7 +200,7 @@ namespace Geraet
 		private DateTime _naechsteMessung = DateTime.Now;
 		private DateTime _vorlaufEnde = DateTime.MaxValue;
 		private bool _neueAufzeichnung = true;
-		private bool _stumm;
+		private DateTime _stummBis = DateTime.MinValue;
 		private bool _bootAngefordert;
 		private bool _stoerungErfolgt;
 
@@ -386,10 +386,7 @@ namespace Geraet
 				}
 
 				if (!offen)
-				{
-					_stumm = false;
 					Thread.Sleep(50);
-				}
 
 				if (DateTime.Now >= _vorlaufEnde)
 				{
@@ -415,7 +412,7 @@ namespace Geraet
 			var m = Modell(Uhr);
 			Speichern(m);
 			string zeile = m.Zeile();
-			if (offen && !_stumm && (DateTime.Now - _letzterEmpfang).TotalSeconds >= 1)
+			if (offen && (DateTime.Now >= _stummBis) && (DateTime.Now - _letzterEmpfang).TotalSeconds >= 1)
 			{
 				Senden(zeile + "\r\n");
 				Console.WriteLine("gesendet: " + zeile);
@@ -650,7 +647,6 @@ namespace Geraet
 			_modus = modus;
 			_bootAngefordert = false;
 			_neueAufzeichnung = true;
-			_stumm = false;
 			Console.WriteLine("Neustart in " + _modus);
 		}
 
@@ -710,7 +706,7 @@ namespace Geraet
 		}
 
 		// ===========================================================================================================
-		// Infoblock, dann alle Sektoren; danach schweigt das Gerät, bis der Port geschlossen wird
+		// Infoblock, dann alle Sektoren; danach schweigt das Gerät 3 s, damit das Tool das Ende erkennt
 		private void Download()
 		{
 			var daten = new List<byte>(Speicherformat.Infoblock(_seriennummer, " SE-77310", "SV 2.1 dual channel NDIR", 5000));
@@ -721,9 +717,9 @@ namespace Geraet
 				daten.AddRange(Speicherformat.Sektor(kopf, s.Saetze.Select(Speicherformat.Datensatz)));
 			}
 
-			_stumm = true;
 			_neueAufzeichnung = true;
 			Senden(daten.ToArray());
+			_stummBis = DateTime.Now.AddSeconds(3);
 			Console.WriteLine("gesendet: Log-Speicher, " + _sektoren.Count + " Sektoren, " + daten.Count + " Bytes");
 		}
 
