@@ -65,7 +65,8 @@ namespace CO2Sig_Service_Tool.Tests
 		// Startet das Tool wie Program.Main mit den gespeicherten Einstellungen eines deutschen Rechners
 		public static Tool NeuesTool(string logdatei = "", string downloadpfad = "", string updatedatei = "")
 		{
-			Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+			CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("de-DE");
+			Thread.CurrentThread.CurrentCulture = CultureInfo.DefaultThreadCurrentCulture;
 			Properties.Settings.Default.Logdatei = logdatei;
 			Properties.Settings.Default.Downloadpfad = downloadpfad;
 			Properties.Settings.Default.Updatedatei = updatedatei;
