@@ -117,7 +117,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
 			{
 				var format = new StringFormat();
 				format.Alignment = waagrecht ? StringAlignment.Near : (von.X > Width / 2 ? StringAlignment.Near : StringAlignment.Far);
-				g.DrawString(Beschriftung(achse, min), Font, pinsel, von, format);
+				g.DrawString(Beschriftung(achse, min), Font, pinsel, new PointF(von.X, waagrecht ? von.Y : von.Y - Font.Height / 2), format);
 				g.DrawString(Beschriftung(achse, max), Font, pinsel, new PointF(bis.X, waagrecht ? bis.Y : bis.Y - Font.Height / 2), format);
 				if (!String.IsNullOrEmpty(achse.Title))
 					g.DrawString(achse.Title, Font, pinsel, new PointF((von.X + bis.X) / 2, (von.Y + bis.Y) / 2), format);
