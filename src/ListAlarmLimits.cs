@@ -6,7 +6,6 @@ namespace CO2Sig_Service_Tool
 	// Kundenansicht: Seriennummer, Warn- und Alarmgrenze des verbundenen Geräts
 	public class ListAlarmLimits : UserControl
 	{
-		private readonly Tool _tool;
 		private readonly Label _textSeriennummer;
 		private readonly Label _textWarnLimit;
 		private readonly Label _textAlarmLimit;
@@ -16,7 +15,6 @@ namespace CO2Sig_Service_Tool
 		// ===========================================================================================================
 		public ListAlarmLimits(Tool tool)
 		{
-			_tool = tool;
 			Width = 545;
 
 			var gruppe = new GroupBox();

@@ -35,7 +35,8 @@ namespace CO2Sig_Service_Tool.Tests
 		[Fact]
 		public void Livewerte_FuellenFelderTerminalUndGraph()
 		{
-			using (var geraet = new GeraetStandIn("--intervall", "1"))
+			// Grenzen über dem Messbereich des Modells: Status immer Betrieb
+			using (var geraet = new GeraetStandIn("--intervall", "1", "--warn", "8000", "--alarm", "8100"))
 			using (var tool = Fenster.NeuesTool())
 			{
 				Fenster.Verbinden(tool, geraet.Port);
@@ -74,11 +75,16 @@ namespace CO2Sig_Service_Tool.Tests
 				knopf.PerformClick();
 				Assert.Equal("Logging Stop", knopf.Text);
 				Assert.True(Fenster.Warten(() => terminal.Items.Count >= 2, 10000));
+				Fenster.Pumpen(300); // die Zeile wird nach der Anzeige geschrieben
 				knopf.PerformClick();
 				Assert.Equal("Logging Start", knopf.Text);
+				Fenster.Pumpen(300);
 
-				string erwartet = string.Concat(terminal.Items.Cast<string>().Reverse().Select(z => z + "\r\n"));
-				Assert.Equal(erwartet, File.ReadAllText(datei));
+				// die ältesten angezeigten Zeilen, so viele, wie während des Loggings kamen
+				string inhalt = File.ReadAllText(datei);
+				int anzahl = inhalt.Split('\n').Length - 1;
+				Assert.True(anzahl >= 2);
+				Assert.Equal(string.Concat(terminal.Items.Cast<string>().Reverse().Take(anzahl).Select(z => z + "\r\n")), inhalt);
 			}
 		}
 
