@@ -396,7 +396,7 @@ namespace Geraet
 
 				if (DateTime.Now >= _naechsteMessung)
 				{
-					_naechsteMessung = _naechsteMessung.AddSeconds(_intervall); // ohne Drift im 5-s-Raster
+					_naechsteMessung = _naechsteMessung.AddSeconds(_intervall); // ohne Drift
 					Messen(offen);
 				}
 			}
