@@ -9,7 +9,6 @@ namespace CO2Sig_Service_Tool
 		[STAThread]
 		private static void Main()
 		{
-			Application.EnableVisualStyles();
 			Application.Run(new Tool());
 		}
 	}
