@@ -26,7 +26,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
 	{
 		public Chart()
 		{
-			ChartAreas = new ChartAreaCollection();
+			ChartAreas = new Collection<ChartArea>();
 			Legends = new Collection<Legend>();
 			Series = new SeriesCollection(this);
 			PaletteCustomColors = new Color[0];
@@ -34,7 +34,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
 			DoubleBuffered = true;
 		}
 
-		public ChartAreaCollection ChartAreas { get; private set; }
+		public Collection<ChartArea> ChartAreas { get; private set; }
 		public Collection<Legend> Legends { get; private set; }
 		public SeriesCollection Series { get; private set; }
 		public ChartColorPalette Palette { get; set; }
@@ -151,11 +151,6 @@ namespace System.Windows.Forms.DataVisualization.Charting
 				return (Color.Black);
 			return (PaletteCustomColors[index % PaletteCustomColors.Length]);
 		}
-	}
-
-	// ===========================================================================================================
-	public class ChartAreaCollection : Collection<ChartArea>
-	{
 	}
 
 	// ===========================================================================================================
