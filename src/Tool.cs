@@ -1361,6 +1361,17 @@ namespace CO2Sig_Service_Tool
 				return;
 			}
 
+			if (_downloadPathDialog.SelectedPath == "")
+			{
+				openDownloadDir(ref _downloadPathDialog, ref textDownloadPfad);
+				if (_downloadPathDialog.SelectedPath == "")
+					return;
+				Properties.Settings.Default.Downloadpfad = _downloadPathDialog.SelectedPath;
+				Properties.Settings.Default.Save();
+				InitializeExplorer(_downloadPathDialog.SelectedPath);
+				ListDir(_downloadPathDialog.SelectedPath, this.listDownloaded);
+			}
+
 			if (_comPort.IsOpen())
 			{
 				_comPort.Close();
@@ -1376,17 +1387,6 @@ namespace CO2Sig_Service_Tool
 				MessageBox.Show("Port konnte nicht geöffnet werden!", "Fehler!",
 					MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 				return;
-			}
-
-			if (_downloadPathDialog.SelectedPath == "")
-			{
-				openDownloadDir(ref _downloadPathDialog, ref textDownloadPfad);
-				if (_downloadPathDialog.SelectedPath == "")
-					return;
-				Properties.Settings.Default.Downloadpfad = _downloadPathDialog.SelectedPath;
-				Properties.Settings.Default.Save();
-				InitializeExplorer(_downloadPathDialog.SelectedPath);
-				ListDir(_downloadPathDialog.SelectedPath, this.listDownloaded);
 			}
 
 			try
@@ -1968,9 +1968,10 @@ namespace CO2Sig_Service_Tool
 							finish = true;
 							break;
 
-						// On 'n' aktBlock stays the same, so the same block number is sent again.
-						// The file position has still moved forward, though.
+						// On 'n' aktBlock stays the same, so the same block number is sent again,
+						// read again from its own place in the file.
 						case 'n': // Wiederhole Block
+							br.BaseStream.Seek((aktBlock == 0) ? 0 : (256 * aktBlock - mySettings.Length()), SeekOrigin.Begin);
 							nextLogText = "Hochladen ... wiederholen";
 							Invoke(modifyLog);
 							break;
