@@ -19,7 +19,7 @@ namespace CO2Sig_Service_Tool.Tests
 			Encoding.ASCII.GetBytes("Firmware F_2.0.1-31M").CopyTo(image, 700);
 			File.WriteAllBytes(Path.Combine(pfad, "neu.bin"), image);
 
-			using (var geraet = new GeraetStandIn("--image", Path.Combine(pfad, "geraet.bin")))
+			using (var geraet = new GeraetStandIn("--image", Path.Combine(pfad, "geraet.bin"), "--stoerung", "3"))
 			using (var tool = Fenster.NeuesTool("", "", Path.Combine(pfad, "neu.bin")))
 			{
 				Fenster.Verbinden(tool, geraet.Port);
@@ -35,6 +35,7 @@ namespace CO2Sig_Service_Tool.Tests
 					"Hochladen ... fertig", "Programmieren ... fertig", "Neue Firmware-Version: F_2.0.1-31"
 				}, log.Items.Cast<string>());
 				Assert.True(fortschritt.Value > 0);
+				Assert.Contains("Block 3 fehlerhaft", geraet.Protokoll);
 				Assert.Equal(image, File.ReadAllBytes(Path.Combine(pfad, "geraet.bin")));
 
 				var terminal = Fenster.Feld<ListBox>(tool, "terminal");

@@ -5,7 +5,7 @@
 // port open and keeps them in a stored log. It prints what it receives and does, one line each.
 // Start: mono Geraet.exe [--link PFAD] [--seriennummer S] [--warn PPM] [--alarm PPM] [--vorlauf S]
 //        [--intervall S] [--uhr yyyy-MM-ddTHH:mm:ss] [--historie MIN] [--version F_x.y.z-b] [--image DATEI]
-//        [--stoerung BLOCK]
+//        [--stoerung BLOCK] [--stoerungen N]
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -202,7 +202,8 @@ namespace Geraet
 		private bool _neueAufzeichnung = true;
 		private DateTime _stummBis = DateTime.MinValue;
 		private bool _bootAngefordert;
-		private bool _stoerungErfolgt;
+		private int _stoerungen; // Leitungsstörungen bisher, über den ganzen Lauf
+		private int _fehlversuche; // fehlerhafte Versuche des aktuellen Blocks
 
 		private string _version;
 		private string _seriennummer;
@@ -559,6 +560,7 @@ namespace Geraet
 					_uploadBloecke = _eingang[6] | (_eingang[7] << 8);
 					_bloecke = new List<byte[]>();
 					_neuesImage = null;
+					_fehlversuche = 0;
 					Console.WriteLine("empfangen: Upload " + _uploadLaenge + " Bytes in " + _uploadBloecke + " Blöcken");
 					return (8);
 			}
@@ -577,9 +579,9 @@ namespace Geraet
 			int nr = _eingang[0] | (_eingang[1] << 8);
 			byte[] daten = _eingang.Skip(2).Take(256).ToArray();
 			ushort crc = (ushort)(_eingang[258] | (_eingang[259] << 8));
-			if (Option("stoerung", "-1") == nr.ToString() && !_stoerungErfolgt)
+			if (Option("stoerung", "-1") == nr.ToString() && _stoerungen < int.Parse(Option("stoerungen", "1")))
 			{
-				_stoerungErfolgt = true;
+				_stoerungen++;
 				daten[0] ^= 0x01;
 				Console.WriteLine("Störung auf der Leitung in Block " + nr);
 			}
@@ -587,10 +589,20 @@ namespace Geraet
 			if (_crc16.ComputeChecksum(daten, 256) != crc)
 			{
 				Console.WriteLine("empfangen: Block " + nr + " fehlerhaft");
+				if (++_fehlversuche >= 3)
+				{
+					// Nach dem dritten Fehlversuch bricht der Bootloader ab und bleibt im Bootloader
+					Console.WriteLine("Upload abgebrochen: Block " + nr + " dreimal fehlerhaft");
+					_uploadBloecke = 0;
+					_bloecke = null;
+					Senden("x");
+					return (260);
+				}
 				Senden("n");
 				return (260);
 			}
 
+			_fehlversuche = 0;
 			_bloecke.Add(daten);
 			if (_bloecke.Count < _uploadBloecke)
 			{
