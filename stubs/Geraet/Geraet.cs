@@ -397,20 +397,22 @@ namespace Geraet
 
 				if (DateTime.Now >= _naechsteMessung)
 				{
+					// gemessen wird zum Zeitpunkt im Raster, auch wenn die Schleife sich verspätet
+					DateTime zeitpunkt = _naechsteMessung + _uhrVersatz;
 					_naechsteMessung = _naechsteMessung.AddSeconds(_intervall); // ohne Drift
-					Messen(offen);
+					Messen(offen, zeitpunkt);
 				}
 			}
 		}
 
 		// ===========================================================================================================
 		// Gemessen und gesendet wird nur in der Anwendung, nie innerhalb einer Sekunde nach einem Empfang
-		private void Messen(bool offen)
+		private void Messen(bool offen, DateTime zeitpunkt)
 		{
 			if (_modus != modus_t.ANWENDUNG)
 				return;
 
-			var m = Modell(Uhr);
+			var m = Modell(zeitpunkt);
 			Speichern(m);
 			string zeile = m.Zeile();
 			if (offen && (DateTime.Now >= _stummBis) && (DateTime.Now - _letzterEmpfang).TotalSeconds >= 1)
