@@ -45,11 +45,10 @@ namespace CO2Sig_Service_Tool
 		}
 
 		// ===========================================================================================================
-		// Das Gerät sendet die Seriennummer mit NUL-Zeichen aufgefüllt
 		public string Seriennumer
 		{
 			get { return _textSeriennummer.Text; }
-			set { _textSeriennummer.Text = value.Split('\0')[0]; }
+			set { _textSeriennummer.Text = value; }
 		}
 
 		// ===========================================================================================================

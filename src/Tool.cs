@@ -1041,7 +1041,7 @@ namespace CO2Sig_Service_Tool
 											ch = (byte) _comPort.Read();
 											dummy[aktByte++] = ch;
 										} while ((ch > 0) && (aktByte < 26));
-										_serialNumber = System.Text.Encoding.ASCII.GetString(dummy, 0, dummy.Length);
+										_serialNumber = System.Text.Encoding.ASCII.GetString(dummy, 0, dummy.Length).TrimEnd('\0');
 										_limitsKunde.Seriennumer = _serialNumber;
 									}
 									catch
@@ -1152,6 +1152,7 @@ namespace CO2Sig_Service_Tool
 						_logSeriesHum.Points.Clear();
 						_logSeriesPress.Points.Clear();
 						_logSeriesCO2.Points.Clear();
+						_numvals = 0;
 					}
 				}
 
@@ -1399,6 +1400,10 @@ namespace CO2Sig_Service_Tool
 			{
 				MessageBox.Show("Temporäre Datei konnte nicht geöffnet werden!" + ex.Message, "Error", MessageBoxButtons.OK,
 					MessageBoxIcon.Hand);
+				_comPort.Close();
+				_comPort.RemoveReceivedCallback(OnDownloadReceived);
+				if (_comPort.Open(_portName))
+					_comPort.AddReceivedCallback(OnDataReceived);
 				return;
 			}
 
@@ -1740,9 +1745,16 @@ namespace CO2Sig_Service_Tool
 
 			_comPort.Close();
 			Thread.Sleep(200);
+			int versuche = 0;
 			while (!(_comPort.Open(_portName)))
 			{
 				Thread.Sleep(250);
+				if (++versuche > 40) // nach max 10 Sekunden abbrechen
+				{
+					MessageBox.Show("Port konnte nicht geöffnet werden!", "Fehler!",
+						MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+					return;
+				}
 			}
 		}
 
@@ -1838,6 +1850,13 @@ namespace CO2Sig_Service_Tool
 			{
 				MessageBox.Show("Kommunikation muss erst gestartet werden.\r\nBitte Port wählen und Start drücken!",
 					"Keine Kommunikation!", MessageBoxButtons.OK, MessageBoxIcon.Information);
+				return;
+			}
+
+			if (!File.Exists(_openUpdateFileDialog.FileName))
+			{
+				MessageBox.Show("Bitte wählen Sie zuerst eine Update-Datei aus!", "Keine Datei gewählt!",
+					MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 				return;
 			}
 
@@ -2181,6 +2200,7 @@ namespace CO2Sig_Service_Tool
 								{
 									MessageBox.Show("Im Logverzeichnis konnte kein Unterverzeichnis angelegt werden!" + ex.Message, "Error",
 										MessageBoxButtons.OK, MessageBoxIcon.Hand);
+									_lesefs.Close();
 									return;
 								}
 
@@ -2199,6 +2219,7 @@ namespace CO2Sig_Service_Tool
 								{
 									MessageBox.Show("Im Log-Unterverzeichnis konnte keine Datei angelegt werden!" + ex.Message, "Error",
 										MessageBoxButtons.OK, MessageBoxIcon.Hand);
+									_lesefs.Close();
 									return;
 								}
 							}

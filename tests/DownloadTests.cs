@@ -57,6 +57,12 @@ namespace CO2Sig_Service_Tool.Tests
 
 				int anzahl = terminal.Items.Count;
 				Assert.True(Fenster.Warten(() => terminal.Items.Count > anzahl, 15000), "Livewerte laufen nicht weiter");
+
+				// der Download-Ordner wurde entfernt: die Livewerte laufen weiter
+				Directory.Delete(pfad, true);
+				Assert.StartsWith("Temporäre Datei konnte nicht geöffnet werden!", Fenster.Meldung(Fenster.Feld<Button>(tool, "buttonDownloadLog").PerformClick));
+				anzahl = terminal.Items.Count;
+				Assert.True(Fenster.Warten(() => terminal.Items.Count > anzahl, 15000), "Livewerte laufen nach dem Fehler nicht weiter");
 			}
 		}
 

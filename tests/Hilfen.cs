@@ -143,11 +143,12 @@ namespace CO2Sig_Service_Tool.Tests
 				if (box != null)
 				{
 					text = Feld<string>(box, "msgbox_text");
-					box.Close();
+					box.Invoke(new MethodInvoker(box.Close));
 				}
 			};
 			timer.Start();
 			aktion();
+			Warten(() => text != null, 5000); // auch eine Meldung aus einem anderen Thread
 			timer.Stop();
 			return (text);
 		}

@@ -19,6 +19,15 @@ namespace CO2Sig_Service_Tool.Tests
 			Encoding.ASCII.GetBytes("Firmware F_2.0.1-31M").CopyTo(image, 700);
 			File.WriteAllBytes(Path.Combine(pfad, "neu.bin"), image);
 
+			using (var geraet = new GeraetStandIn())
+			using (var tool = Fenster.NeuesTool())
+			{
+				Fenster.Verbinden(tool, geraet.Port);
+				Fenster.Tab(tool, "tabPage3");
+				Assert.Equal("Bitte wählen Sie zuerst eine Update-Datei aus!", Fenster.Meldung(Fenster.Feld<Button>(tool, "butUpdate").PerformClick));
+				Assert.DoesNotContain("Bootloader", geraet.Protokoll);
+			}
+
 			using (var geraet = new GeraetStandIn("--image", Path.Combine(pfad, "geraet.bin"), "--stoerung", "3"))
 			using (var tool = Fenster.NeuesTool("", "", Path.Combine(pfad, "neu.bin")))
 			{

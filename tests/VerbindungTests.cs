@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using Xunit;
@@ -52,6 +53,28 @@ namespace CO2Sig_Service_Tool.Tests
 				var chart = Fenster.Feld<Chart>(tool, "chart1");
 				Assert.All(new[] { "seriesCO2", "seriesTemp", "seriesHum", "seriesPress" },
 					name => Assert.Equal(terminal.Items.Count, chart.Series[name].Points.Count));
+			}
+		}
+
+		// ===========================================================================================================
+		// Nach 720 Werten und einer Lücke von mehr als zwei Fensterbreiten beginnt der Graph neu
+		[Fact]
+		public void Graph_BeginntNachEinerLueckeNeu()
+		{
+			using (var tool = Fenster.NeuesTool())
+			{
+				var beginn = new DateTime(2026, 12, 13, 8, 0, 0);
+				var zeiten = Enumerable.Range(0, 720).Select(i => beginn.AddSeconds(5 * i)).Concat(new[] { beginn.AddHours(4), beginn.AddHours(4).AddSeconds(5) });
+				foreach (var zeit in zeiten)
+				{
+					var zeile = new Geraet.Messung { Zeit = zeit, CO2 = 600, Druck = 1000, Feuchte = 40, Temp = 21.5 }.Zeile().Replace(";R", ";B");
+					tool.GetType().GetField("receivedMeasureLogLine", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(tool, zeile);
+					tool.HandleRecievedData(null, EventArgs.Empty);
+				}
+
+				var chart = Fenster.Feld<Chart>(tool, "chart1");
+				Assert.All(new[] { "seriesCO2", "seriesTemp", "seriesHum", "seriesPress" }, name => Assert.Equal(2, chart.Series[name].Points.Count));
+				Assert.Equal(beginn.AddHours(4).AddSeconds(5).ToOADate(), chart.ChartAreas[0].AxisX.Maximum);
 			}
 		}
 
