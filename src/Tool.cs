@@ -1398,12 +1398,12 @@ namespace CO2Sig_Service_Tool
 			}
 			catch (Exception ex)
 			{
-				MessageBox.Show("Temporäre Datei konnte nicht geöffnet werden!" + ex.Message, "Error", MessageBoxButtons.OK,
-					MessageBoxIcon.Hand);
 				_comPort.Close();
 				_comPort.RemoveReceivedCallback(OnDownloadReceived);
 				if (_comPort.Open(_portName))
 					_comPort.AddReceivedCallback(OnDataReceived);
+				MessageBox.Show("Temporäre Datei konnte nicht geöffnet werden!" + ex.Message, "Error", MessageBoxButtons.OK,
+					MessageBoxIcon.Hand);
 				return;
 			}
 
@@ -3935,6 +3935,8 @@ namespace CO2Sig_Service_Tool
 		{
 			lv.Items.Clear();
 			DirectoryInfo d = new DirectoryInfo(path);
+			if (!d.Exists)
+				return;
 
 			foreach (var file in d.GetFiles())
 			{

@@ -27,12 +27,15 @@ namespace CO2Sig_Service_Tool.Tests
 		public void Start_ZeigtDieGespeicherteLogdateiNachNeustart()
 		{
 			string datei = Path.Combine(Path.GetTempPath(), "messung.csv");
-			Fenster.NeuesTool(datei).Dispose();
+			// der gewählte Download-Ordner wurde inzwischen entfernt
+			string ordner = Path.Combine(Path.GetTempPath(), "entfernt_" + System.Guid.NewGuid().ToString("N"));
+			Fenster.NeuesTool(datei, ordner).Dispose();
 			Properties.Settings.Default.Reload();
 
 			using (var tool = new Tool())
 			{
 				Assert.EndsWith("messung.csv", Fenster.Feld<TextBox>(tool, "textLogDatei").Text);
+				Assert.Empty(Fenster.Feld<ListView>(tool, "listDownloaded").Items);
 			}
 		}
 
