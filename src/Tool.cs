@@ -315,7 +315,7 @@ namespace CO2Sig_Service_Tool
 				// tenths of a degree offset by +50. Example: raw 270 gives (270-50)/10 = 22.0 °C.
 				int tempVal = (((buf[5] & 1) << 9) | (buf[4] << 1) | ((buf[3] & 0x80) >> 7));
 				tempVal -= 50;
-				_temp = Convert.ToDouble(tempVal)/10.0;
+				_temp = tempVal / 10.0;
 				// Pressure is 10 bits offset by 600 mbar, so it ranges from 600 to 1623. Example:
 				// raw 413 gives 1013.
 				_druck = (uint)(((buf[3] & 0x7f) << 3) | ((buf[2] & 0xe0) >> 5));
@@ -959,9 +959,7 @@ namespace CO2Sig_Service_Tool
 									_comPort.Read(ref dummy, 8);
 									uint val32 = uint.Parse(System.Text.Encoding.Default.GetString(dummy, 0, 8),
 										System.Globalization.NumberStyles.AllowHexSpecifier);
-									byte[] byts = BitConverter.GetBytes(val32);
-									float val = BitConverter.ToSingle(byts, 0);
-									val = BitConverter.ToSingle(byts, 0);
+									float val = BitConverter.ToSingle(BitConverter.GetBytes(val32), 0);
 									_limitsKunde.AlarmLimit = (int) val;
 								}
 								catch
@@ -1143,7 +1141,7 @@ namespace CO2Sig_Service_Tool
 
 				if (_logSeriesTemp.Points.Count() > 0)
 				{
-					DateTime firstPointTime = DateTime.FromOADate((double)_logSeriesTemp.Points[0].XValue);
+					DateTime firstPointTime = DateTime.FromOADate(_logSeriesTemp.Points[0].XValue);
 					// If the oldest point is more than two window widths older than the new sample
 					// (a gap), all series are cleared.
 					if (firstPointTime.AddMinutes(2 * GRAPH_XWIDTH_MINUTES) < _datval)
@@ -1175,10 +1173,10 @@ namespace CO2Sig_Service_Tool
 				}
 
 				// Adjust Darstellungsbereich
-				var tempMin = (double)_logSeriesTemp.Points.FindMinByValue("Y1").YValues[0];
-				var tempMax = (double)_logSeriesTemp.Points.FindMaxByValue("Y1").YValues[0];
-				var humMin = (double)_logSeriesHum.Points.FindMinByValue("Y1").YValues[0];
-				var humMax = (double)_logSeriesHum.Points.FindMaxByValue("Y1").YValues[0];
+				var tempMin = _logSeriesTemp.Points.FindMinByValue("Y1").YValues[0];
+				var tempMax = _logSeriesTemp.Points.FindMaxByValue("Y1").YValues[0];
+				var humMin = _logSeriesHum.Points.FindMinByValue("Y1").YValues[0];
+				var humMax = _logSeriesHum.Points.FindMaxByValue("Y1").YValues[0];
 				// The axis is centred on the rounded midpoint, with at least ±5 around it, and
 				// widened to fit the real min and max. Example: 20..24 °C gives centre
 				// round(4.4)*5 = 20, axes 15..25.
@@ -1191,14 +1189,14 @@ namespace CO2Sig_Service_Tool
 				chart1.ChartAreas[1].AxisY2.Minimum = humMinAxis;
 				chart1.ChartAreas[1].AxisY2.Maximum = humMaxAxis;
 				chart1.ChartAreas[1].AxisX.Maximum = _logSeriesTemp.Points[_logSeriesTemp.Points.Count - 1].XValue;
-				chart1.ChartAreas[1].AxisX.Minimum = DateTime.FromOADate((double)_logSeriesTemp.Points[_logSeriesTemp.Points.Count - 1].XValue)
+				chart1.ChartAreas[1].AxisX.Minimum = DateTime.FromOADate(_logSeriesTemp.Points[_logSeriesTemp.Points.Count - 1].XValue)
 					.AddMinutes(-1 * (GRAPH_XWIDTH_MINUTES)).ToOADate();
 				chart1.ChartAreas[1].RecalculateAxesScale();
 
-				var co2Min = (double)_logSeriesCO2.Points.FindMinByValue("Y1").YValues[0];
-				var co2Max = (double)_logSeriesCO2.Points.FindMaxByValue("Y1").YValues[0];
-				var pressMin = (double)_logSeriesPress.Points.FindMinByValue("Y1").YValues[0];
-				var pressMax = (double)_logSeriesPress.Points.FindMaxByValue("Y1").YValues[0];
+				var co2Min = _logSeriesCO2.Points.FindMinByValue("Y1").YValues[0];
+				var co2Max = _logSeriesCO2.Points.FindMaxByValue("Y1").YValues[0];
+				var pressMin = _logSeriesPress.Points.FindMinByValue("Y1").YValues[0];
+				var pressMax = _logSeriesPress.Points.FindMaxByValue("Y1").YValues[0];
 				// The CO2 axis is at least ±50 ppm around a centre rounded to 10, with 25 ppm
 				// headroom above the maximum.
 				var co2MaxAxis = Math.Ceiling((Math.Max(co2Max + 25, (Math.Round((co2Max + co2Min) / 20) * 10) + 50)));
@@ -1210,7 +1208,7 @@ namespace CO2Sig_Service_Tool
 				chart1.ChartAreas[0].AxisY2.Minimum = pressMinAxis;
 				chart1.ChartAreas[0].AxisY2.Maximum = pressMaxAxis;
 				chart1.ChartAreas[0].AxisX.Maximum = _logSeriesTemp.Points[_logSeriesTemp.Points.Count - 1].XValue;
-				chart1.ChartAreas[0].AxisX.Minimum = DateTime.FromOADate((double)_logSeriesTemp.Points[_logSeriesTemp.Points.Count - 1].XValue)
+				chart1.ChartAreas[0].AxisX.Minimum = DateTime.FromOADate(_logSeriesTemp.Points[_logSeriesTemp.Points.Count - 1].XValue)
 					.AddMinutes(-1 * (GRAPH_XWIDTH_MINUTES)).ToOADate();
 				chart1.ChartAreas[0].RecalculateAxesScale();
 			}
@@ -1299,8 +1297,7 @@ namespace CO2Sig_Service_Tool
 			int aktByte = 0;
 			var toSend = new byte[7];
 
-			DateTime now = new DateTime();
-			now = DateTime.Now;
+			DateTime now = DateTime.Now;
 			// Seconds since 2000-01-01 local time, sent big-endian after 'u' and followed by CR
 			// LF.
 			uint tsecs = (uint)now.Subtract(new DateTime(2000, 1, 1, 0, 0, 0)).TotalSeconds;
@@ -4295,19 +4292,19 @@ namespace CO2Sig_Service_Tool
 						// von der alten Firmware wurde der status falsch interpretiert und abgespeichert ... 
 						if (parts[5] == "B") // Betriebsmodus
 						{
-							_downloadExplorer.status.Add((int)0);
+							_downloadExplorer.status.Add(0);
 						}
 						else if (parts[5] == "W") // Warnung
 						{
-							_downloadExplorer.status.Add((int)1);
+							_downloadExplorer.status.Add(1);
 						}
 						else if (parts[5] == "A") // Alarm
 						{
-							_downloadExplorer.status.Add((int)2);
+							_downloadExplorer.status.Add(2);
 						}
 						else if (parts[5] == "F") // Fehler
 						{
-							_downloadExplorer.status.Add((int)3);
+							_downloadExplorer.status.Add(3);
 						}
 						else
 						{
