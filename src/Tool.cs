@@ -1775,7 +1775,7 @@ namespace CO2Sig_Service_Tool
 			// line with the wanted root has been read.
 			_fwVersion = new fwversion_t(":X_0.0.0-0");
 
-			int i2 = 0;
+			int versuche = 0;
 			tosend[0] = (byte)'r';
 			_comPort.Send(ref tosend, 1);
 			// The device restarts after 'r', so the port is reopened and the version is polled
@@ -1806,10 +1806,10 @@ namespace CO2Sig_Service_Tool
 					}
 				}
 
-				i2++;
+				versuche++;
 				// 51 attempts of at least 200 ms each, so the limit is about 10 s or more if reads
 				// block.
-				if (i2 > 50) // nach max 10 Sekunden abbrechen
+				if (versuche > 50) // nach max 10 Sekunden abbrechen
 				{
 					return (false);
 				}
@@ -1826,7 +1826,7 @@ namespace CO2Sig_Service_Tool
 			var rec = new byte[32];
 			int numBlocks = 0;
 			int aktBlock = 0;
-			update_info_t mySettings;
+			update_info_t updateInfo;
 			int len;
 			ushort Crc;
 			var finish = false;
@@ -1918,19 +1918,19 @@ namespace CO2Sig_Service_Tool
 			aktBlock = 0;
 
 			Crc = _crc16.ComputeChecksum(br.ReadBytes(len), len);
-			mySettings = new update_info_t((uint)len, Crc);
+			updateInfo = new update_info_t((uint)len, Crc);
 			// Number of 256-byte blocks for the 9-byte header plus the image, always rounded up by
 			// one. Example: len 1000 gives (1009>>8)+1 = 4.
-			numBlocks = ((len + mySettings.Length()) >> 8) + 1;
+			numBlocks = ((len + updateInfo.Length()) >> 8) + 1;
 			br.BaseStream.Seek(0, SeekOrigin.Begin); // back to the start of the file
 			i = 0;
 			// Upload start frame: command bytes, 3-byte length, then the block count shifted up by
 			// one byte.
 			toSend[i++] = 0x66;
 			toSend[i++] = 0x01;
-			toSend[i++] = mySettings.GetRaw()[4];
-			toSend[i++] = mySettings.GetRaw()[5];
-			toSend[i++] = mySettings.GetRaw()[6];
+			toSend[i++] = updateInfo.GetRaw()[4];
+			toSend[i++] = updateInfo.GetRaw()[5];
+			toSend[i++] = updateInfo.GetRaw()[6];
 			toSend[i++] = 0x00; // nr of blocks low
 			toSend[i++] = (byte)(numBlocks & 0xff); // nr of blocks high
 			toSend[i++] = (byte)((numBlocks >> 8) & 0xff); 
@@ -1948,8 +1948,8 @@ namespace CO2Sig_Service_Tool
 				{
 					// Block 0 carries the 9-byte header followed by 247 image bytes. Later blocks
 					// carry 256 image bytes. The buffer keeps old bytes where the file ends early.
-					mySettings.GetRaw().CopyTo(toSend, 0);
-					br.Read(toSend, mySettings.Length(), (toSend.Length - mySettings.Length()));
+					updateInfo.GetRaw().CopyTo(toSend, 0);
+					br.Read(toSend, updateInfo.Length(), (toSend.Length - updateInfo.Length()));
 				}
 				else
 				{
@@ -1987,7 +1987,7 @@ namespace CO2Sig_Service_Tool
 						// On 'n' aktBlock stays the same, so the same block number is sent again,
 						// read again from its own place in the file.
 						case 'n': // Wiederhole Block
-							br.BaseStream.Seek((aktBlock == 0) ? 0 : (256 * aktBlock - mySettings.Length()), SeekOrigin.Begin);
+							br.BaseStream.Seek((aktBlock == 0) ? 0 : (256 * aktBlock - updateInfo.Length()), SeekOrigin.Begin);
 							nextLogText = "Hochladen ... wiederholen";
 							Invoke(modifyLog);
 							break;
