@@ -461,7 +461,7 @@ namespace CO2Sig_Service_Tool
 				Version = 1;
 				Laenge = len;
 				Crc = crc;
-				Raw = new byte[9];
+				Raw = new byte[RawLength];
 				Raw[0] = (byte)(Magic & 0xFF);
 				Raw[1] = (byte)((Magic >> 8) & 0xFF);
 				Raw[2] = (byte)((Magic >> 16) & 0xFF);
@@ -1650,7 +1650,7 @@ namespace CO2Sig_Service_Tool
 		//         ***************************************************************************************************
 		private void vorlaufzeitAbwarten_ProgressChanged(object sender, ProgressChangedEventArgs e)
 		{
-			//		 To communicate back and forth between the main application thread and a BackgroundWorkerâ€™s DoWork event, use the ProgressChanged event.
+			//		 To communicate back and forth between the main application thread and a BackgroundWorker's DoWork event, use the ProgressChanged event.
 			//		 Call ReportProgress from the work thread and ProgressChanged will fire on the main application thread, thus allowing you also to update UI controls from your event handling code.
 
 			progressBar1.Value = e.ProgressPercentage;
